@@ -187,7 +187,7 @@ public class Paddle : MonoBehaviour {
 		// Calculates the variable of the angle based on rate and speed of sin(x)
 		angle = MIN_ANGLE + ((rate) * (MAX_ANGLE - MIN_ANGLE));
 		
-		step = (step + 3) % 360;
+		step = (step + 3) % 180;
 		
 		float newX = this.gameObject.transform.position.x;
 		float newY = this.gameObject.transform.position.y; 
