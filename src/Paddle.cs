@@ -115,6 +115,8 @@ public class Paddle : MonoBehaviour {
 
 		if (StartSpawningDamage) {
 			StartSpawningDamage = false;
+			// One coroutine at a time: the one a former hit started gives way to this one.
+			StopCoroutine("GenerateDamageCounters");
 			StartCoroutine("GenerateDamageCounters");
 
 			// A zero count ends the coroutine at once; otherwise it keeps running and waiting for
