@@ -2,8 +2,7 @@ using UnityEngine;
 
 public class ExitButton : MonoBehaviour {
 	void OnMouseDown() {
-		// Left button only, matching GameSettings.LEFT_MOUSE_BUTTON.
-		if (Input.GetMouseButtonDown (0)) {
+		if (Input.GetMouseButtonDown (GameSettings.GameSettings.LEFT_MOUSE_BUTTON)) {
 			Debug.Log ("Exiting");
 			Application.Quit();
 		}
